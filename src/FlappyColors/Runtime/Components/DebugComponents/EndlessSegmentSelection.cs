@@ -1,0 +1,43 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace FlappyColors.Runtime.Components.DebugComponents
+{
+    public class EndlessSegmentSelection : MonoBehaviour
+    {
+        public Text SegmentNameDisplay;
+        public InputField Field;
+        public EndlessLevelData Data;
+
+        public static int SelectedIndex { get; private set; }
+
+        public void ChangeIndex(string input)
+        {
+            // int.Parse throws on empty or non-numeric input.
+            var index = int.Parse(input);
+            SelectedIndex = index;
+
+            // The selected index is one-based; 0 or below, or past the list, shows an empty name.
+            var value = SelectedIndex - 1;
+
+            SegmentNameDisplay.text = value < 0
+                ? string.Empty
+                :                                                      
+                Data.SegmentPrefabList.Count <= value
+                    ? string.Empty
+                    : Data.SegmentPrefabList[value].name;
+        }
+
+        public void OnEnable()
+        {
+            var value = SelectedIndex - 1;
+
+            SegmentNameDisplay.text = value < 0
+                ? string.Empty
+                :
+                Data.SegmentPrefabList.Count <= value
+                    ? string.Empty
+                    : Data.SegmentPrefabList[value].name;
+        }
+    }
+}
