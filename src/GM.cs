@@ -167,6 +167,7 @@ public class GM : MonoBehaviour
         if (Mathf.FloorToInt(Bird.Instance.transform.position.x) > MaxX)
         {
             MaxX = Mathf.FloorToInt(Bird.Instance.transform.position.x);
+            ScoreHolder.Instance.Score = MaxX;
         }
     }
 

@@ -46,6 +46,7 @@ public class SegmentHolder : MonoBehaviour
     {
         // Difficulty restarts at level 0 on every reset.
         this.CurrentDifLevelIndex = 0;
+        this.FindTestSegmentFromDebug();
         this.StartDifficultyLevel();
         this.SegmentsPassed = 0;
         foreach (var seg in SegmentList)
@@ -118,6 +119,7 @@ public class SegmentHolder : MonoBehaviour
         {
             this.SegmentsPassed++;
             this.lastSegment = currentSegment;
+            SegmentNameDisplay.Set(currentSegment);
         }
     }
 

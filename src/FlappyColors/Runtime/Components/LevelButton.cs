@@ -1,6 +1,5 @@
 using FlappyColors.Runtime.Enums;
 using FlappyColors.Runtime.Utilities.DataUtilities;
-using HyperCasual.Core.Utilities.SceneUtilities;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
@@ -44,7 +43,7 @@ namespace FlappyColors.Runtime.Components
 				var level_state = LevelManager.GetLevelState(LevelId);
 				// The scene is looked up by the GameObject name, not by GenerateName, so the
 				// object must be named after its level scene.
-				var scene_exist = DoesSceneExist.InBuild(name);
+				var scene_exist = LoadNextLevel.LevelExistsInBuild(name);
 
 				// A missing scene is treated like a locked level, and only a missing scene shows
 				// the coming-soon message.
@@ -66,7 +65,7 @@ namespace FlappyColors.Runtime.Components
 			{
 				PlaySound(FailSound);
 
-				if(!DoesSceneExist.InBuild(name))
+				if(!LoadNextLevel.LevelExistsInBuild(name))
 				{
 					ComingSoonDisplay.Show();
 				}

@@ -29,7 +29,9 @@ namespace FlappyColors.Runtime.Components.DriverComponents
 
         private void Update()
         {
-            if (Input.GetKeyDown(KeyCode.Escape)) {
+            // An open rate-us prompt takes the back press first.
+            var rateUs = FindObjectOfType<HyperCasual.PsdkSupport.RateUsHud>();
+            if (Input.GetKeyDown(KeyCode.Escape) && (rateUs == null || !rateUs.ProcessBackButton())) {
                 SceneManager.LoadScene("LevelSelection");
             }
         }

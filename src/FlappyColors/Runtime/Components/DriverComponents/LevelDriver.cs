@@ -288,7 +288,8 @@ namespace FlappyColors.Runtime.Components.DriverComponents
             {
                 return;
             }
-            
+
+            DebugComponents.SegmentNameDisplay.Set(CurrentSegment);
         }
 
         public Segment FindCurrentSegment(bool allowNullSegment = true)

@@ -2,7 +2,7 @@ using System.Diagnostics;
 using FlappyColors.Runtime.Components.DebugComponents;
 using FlappyColors.Runtime.Components.DriverComponents;
 using FlappyColors.Runtime.Enums;
-using HyperCasual.Core.Utilities.SceneUtilities;
+using FlappyColors.Runtime.Components.MenuComponents;
 using UnityEngine;
 
 namespace FlappyColors.Runtime.Utilities.DataUtilities
@@ -100,7 +100,7 @@ namespace FlappyColors.Runtime.Utilities.DataUtilities
 
 		public static void Initialize ()
 		{
-			Debug.Log("Level Manager::Initializing");
+			UnityEngine.Debug.Log("Level Manager::Initializing");
 
 			var key = GenerateLevelKey(1);
 
@@ -124,7 +124,7 @@ namespace FlappyColors.Runtime.Utilities.DataUtilities
 			var state = (LevelState) PlayerPrefs.GetInt(key);
 
 			// An unlocked level whose scene is not in the build reads as locked.
-			if(state == LevelState.Unlocked && !DoesSceneExist.InBuild(key))
+			if(state == LevelState.Unlocked && !LoadNextLevel.LevelExistsInBuild(key))
 			{
 				return LevelState.Locked;
 			}

@@ -1,0 +1,9 @@
+namespace FlappyColors.Runtime.Enums
+{
+	public enum LevelState
+	{
+		Locked,
+		Unlocked,
+		Completed
+	}
+}

@@ -1,0 +1,8 @@
+namespace HyperCasual.Core.Enums
+{
+	public enum ServiceState
+	{
+		Running,
+		Paused
+	}
+}

@@ -1,0 +1,8 @@
+namespace HyperCasual.Core.Enums
+{
+	public enum SwitchState
+	{
+		On,
+		Off
+	}
+}

@@ -1,0 +1,7 @@
+namespace HyperCasual.Core.Interfaces
+{
+	public interface IInitializable
+	{
+		void Initialize ();
+	}
+}
