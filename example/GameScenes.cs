@@ -120,14 +120,16 @@ public static class GameScenes
         Make("TouchBlocker").AddComponent<TouchBlocker>();
     }
 
+    // Level segments are longer than the camera's view plus the half second its trigger is off
+    // after a revive, so the next segment's start enters the view while the trigger is on.
     static void Level(bool withTrap)
     {
         var root = Make("LevelDriver");
         var driver = root.AddComponent<LevelDriver>();
         driver.BirdStartNode = Make("BirdStart", root, 1f).transform;
-        driver.Start = NewSegment("Start", 0, 12f, root);
+        driver.Start = NewSegment("Start", 0, 14f, root);
 
-        var gates = NewSegment("Gates", 1, 12f, root);
+        var gates = NewSegment("Gates", 1, 14f, root);
         Switcher(gates.gameObject, 2f, 1);
         Block("Wall", gates.gameObject, 6f, 0f, 1f, 12f, 1);
         Block("NeutralWall", gates.gameObject, 9f, 0f, 1f, 12f, 0);
@@ -136,15 +138,15 @@ public static class GameScenes
         if (withTrap)
         {
             // A wall of another colour than the switcher before it, from top to bottom.
-            var trap = NewSegment("Trap", 2, 12f, root);
+            var trap = NewSegment("Trap", 2, 14f, root);
             Switcher(trap.gameObject, 2f, 1);
-            Block("WrongWall", trap.gameObject, 6f, 0f, 1f, 2000f, 2);
+            Block("WrongWall", trap.gameObject, 6f, 0f, 1f, 100000f, 2);
             driver.Middle.Add(trap);
         }
 
-        driver.End = NewSegment("End", 0, 12f, root);
+        driver.End = NewSegment("End", 0, 14f, root);
         var finish = Make("Finish", driver.End.gameObject, 4f);
-        finish.AddComponent<BoxCollider2D>().size = new Vector2(1f, 2000f);
+        finish.AddComponent<BoxCollider2D>().size = new Vector2(1f, 100000f);
         finish.AddComponent<LevelEnd>();
 
         CameraRig();
@@ -317,7 +319,8 @@ public static class GameScenes
         var impulse = Body("Rock", segment, 4f, -3f).AddComponent<TriggeredImpulse>();
         impulse.ActivationDistance = 4f;
         impulse.ImpulseDir = new Vector2(0f, 1f);
-        impulse.ImpulsePower = 3f;
+        // Applied as a force for one step: 150 gives the rock 3 units a second.
+        impulse.ImpulsePower = 150f;
 
         var wave = Make("ShockWave", segment, 4f, 0f);
         wave.tag = "ShockWave";
