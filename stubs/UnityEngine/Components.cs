@@ -99,10 +99,8 @@ namespace UnityEngine
         readonly HashSet<string> triggers = new HashSet<string>();
 
         public void SetFloat(string name, float value) => floats[name] = value;
-        public float GetFloat(string name) => floats.TryGetValue(name, out var value) ? value : 0f;
         public void SetTrigger(string name) => triggers.Add(name);
         public void ResetTrigger(string name) => triggers.Remove(name);
-        public bool IsTriggerSet(string name) => triggers.Contains(name);
     }
 
     public sealed class AudioClip : Object

@@ -334,12 +334,10 @@ namespace UnityEngine
         internal static readonly List<SceneRecord> loaded = new List<SceneRecord> { active };
         internal static SceneRecord building;
 
-        internal static void Adopt(GameObject go) => Place(go, building ?? active);
-
-        internal static void Place(GameObject root, SceneRecord scene)
+        internal static void Adopt(GameObject root)
         {
-            root.sceneRecord = scene;
-            scene.roots.Add(root);
+            root.sceneRecord = building ?? active;
+            root.sceneRecord.roots.Add(root);
         }
 
         internal static void Load(string name, LoadSceneMode mode)
@@ -381,7 +379,7 @@ namespace UnityEngine
     /// <summary>Instantiate: copies an object with its children; references inside the original point at their copies, and only serialized fields are copied.</summary>
     internal static class Cloner
     {
-        internal static Object Clone(Object original, Transform parent, (Vector3 position, Quaternion rotation)? pose)
+        internal static Object Clone(Object original, (Vector3 position, Quaternion rotation)? pose)
         {
             if (original is ScriptableObject)
             {
@@ -405,15 +403,7 @@ namespace UnityEngine
                 root.transform.localRotation = pose.Value.rotation;
             }
 
-            if (parent != null)
-            {
-                Scenes.Place(root, Scenes.assets);
-                root.transform.SetParent(parent, false);
-            }
-            else
-            {
-                Scenes.Adopt(root);
-            }
+            Scenes.Adopt(root);
             if (root.IsLive)
             {
                 EngineHost.Wake(root.transform.Walk(false).SelectMany(t => t.gameObject.components).ToList());

@@ -31,12 +31,10 @@ namespace UnityEngine
 
         public override string ToString() => name + " (" + GetType().FullName + ")";
 
-        public static T Instantiate<T>(T original) where T : Object => (T)Cloner.Clone(original, null, null);
-
-        public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Cloner.Clone(original, parent, null);
+        public static T Instantiate<T>(T original) where T : Object => (T)Cloner.Clone(original, null);
 
         public static GameObject Instantiate(GameObject original, Vector3 position, Quaternion rotation) =>
-            (GameObject)Cloner.Clone(original, null, (position, rotation));
+            (GameObject)Cloner.Clone(original, (position, rotation));
 
         public static void Destroy(Object obj, float t = 0f) => EngineHost.Destroy(obj, t);
 
@@ -53,8 +51,6 @@ namespace UnityEngine
         internal Scenes.SceneRecord sceneRecord; // held by root objects only
         internal bool activeSelfValue = true;
 
-        public GameObject() : this("New Game Object") { }
-
         public GameObject(string name) : this(name, true) { }
 
         internal GameObject(string name, bool adopt)
@@ -69,9 +65,9 @@ namespace UnityEngine
         }
 
         public Transform transform { get; }
+        public GameObject gameObject => this;
         public string tag { get; set; } = "Untagged";
         public int layer { get; set; }
-        public GameObject gameObject => this;
         public bool activeSelf => activeSelfValue;
         public bool activeInHierarchy => activeSelfValue && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
         public SceneManagement.Scene scene => new SceneManagement.Scene(Root.sceneRecord);
@@ -184,7 +180,6 @@ namespace UnityEngine
             return Coroutine.Start(this, routine);
         }
 
-        public void StopAllCoroutines() => Coroutine.StopAll(this);
     }
 
     public class ScriptableObject : Object
@@ -194,7 +189,7 @@ namespace UnityEngine
         public static ScriptableObject CreateInstance(Type type) => (ScriptableObject)Activator.CreateInstance(type);
     }
 
-    public sealed class Transform : Component, IEnumerable
+    public sealed class Transform : Component
     {
         Transform _parent;
         internal readonly List<Transform> children = new List<Transform>();
@@ -217,12 +212,11 @@ namespace UnityEngine
             set => localRotation = _parent == null ? value : Quaternion.Inverse(_parent.rotation) * value;
         }
 
-        public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
+        public Vector3 eulerAngles => rotation.eulerAngles;
         public Vector3 up => rotation * Vector3.up;
         public Transform root => _parent == null ? this : _parent.root;
         public int childCount => children.Count;
         public Transform GetChild(int index) => children[index];
-        public IEnumerator GetEnumerator() => children.ToList().GetEnumerator();
 
         public Transform parent { get => _parent; set => SetParent(value); }
 

@@ -14,7 +14,6 @@ namespace UnityEngine.SceneManagement
         internal Scene(Scenes.SceneRecord record) => this.record = record;
 
         public string name => record?.name;
-        public bool isLoaded => record != null && record.loaded;
     }
 
     public static class SceneManager

@@ -14,15 +14,7 @@ namespace UnityEngine.UI
     public class Button : MonoBehaviour, IPointerClickHandler
     {
         public UnityEvent onClick = new UnityEvent();
-        public bool interactable = true;
-
-        public void OnPointerClick(PointerEventData eventData)
-        {
-            if (interactable)
-            {
-                onClick.Invoke();
-            }
-        }
+        public void OnPointerClick(PointerEventData eventData) => onClick.Invoke();
     }
 
     public class InputField : MonoBehaviour
@@ -48,7 +40,7 @@ namespace UnityEngine.EventSystems
 
     public class EventSystem : MonoBehaviour
     {
-        public static EventSystem current { get; set; }
+        public static EventSystem current { get; }
     }
 
     public class BaseEventData

@@ -30,8 +30,7 @@ namespace FlappyColors.Runtime.Components.DriverComponents
         private void Update()
         {
             // An open rate-us prompt takes the back press first.
-            var rateUs = FindObjectOfType<HyperCasual.PsdkSupport.RateUsHud>();
-            if (Input.GetKeyDown(KeyCode.Escape) && (rateUs == null || !rateUs.ProcessBackButton())) {
+            if (Input.GetKeyDown(KeyCode.Escape) && FindObjectOfType<HyperCasual.PsdkSupport.RateUsHud>()?.ProcessBackButton() != true) {
                 SceneManager.LoadScene("LevelSelection");
             }
         }

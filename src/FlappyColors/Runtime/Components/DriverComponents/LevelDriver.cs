@@ -288,7 +288,7 @@ namespace FlappyColors.Runtime.Components.DriverComponents
             {
                 return;
             }
-
+            
             DebugComponents.SegmentNameDisplay.Set(CurrentSegment);
         }
 
