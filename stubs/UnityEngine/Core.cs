@@ -18,7 +18,6 @@ namespace UnityEngine
         public static float time { get; private set; }
         public static float deltaTime { get; private set; }
         public static float unscaledTime { get; private set; }
-        public static float unscaledDeltaTime => Step;
         public static float fixedDeltaTime => Step;
         public static int frameCount { get; private set; }
 
