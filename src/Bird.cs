@@ -186,13 +186,13 @@ public class Bird : MonoBehaviour
   /// </summary>
   private void HandleFlapRequest(object sender, EventArgs args)
   {
-    // The touch time is updated on every touch, even an ignored one. With an interval of 0.6,
-    // touches at 0.0, 0.5 and 1.0 flap only once, because each ignored touch restarts the wait.
+    // Only a touch that flaps restarts the wait. With an interval of 0.6, touches at 0.0, 0.5 and
+    // 1.0 flap at 0.0 and 1.0.
     if(Time.time - _touch_time > flapInterval)
     {
       Flap();
+      _touch_time = Time.time;
     }
-    _touch_time = Time.time;
   }
 
   /// <summary>

@@ -82,6 +82,7 @@ public class Spawner : MonoBehaviour
     public void Reset()
     {
         this.activated = false;
+        this.timer.Stop();
         this.currentActivationDistance = this.ActivationDistance + Utils.RandomMod(this.ActivationDistanceMod);
 
         // Only objects spawned by this spawner are despawned, back to the pool.

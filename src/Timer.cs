@@ -24,6 +24,11 @@ public class Timer : MonoBehaviour
         this.running = true;
     }
 
+    public void Stop()
+    {
+        this.running = false;
+    }
+
     /// <summary>
     /// Progress through the current duration, 0 to 1.
     /// </summary>

@@ -82,8 +82,17 @@ public class EndlessTests : GameTest
         Play("frames 10");
         Assert.NotEqual(y, mover.localPosition.y);
 
-        var spawner = TestSegment(3, 150).GetComponentInChildren<Spawner>();
+        var shower = TestSegment(3, 150);
+        var spawner = shower.GetComponentInChildren<Spawner>();
         Assert.InRange(spawner.GetComponentsInChildren<Rigidbody2D>(true).Length, 1, spawner.maxObjects);
+        // Left behind while spawning and reused far ahead, it spawns nothing until the bird comes near.
+        SimplePool.Despawn(shower.gameObject);
+        var holder = SegmentHolder.Instance;
+        Assert.Same(shower.gameObject, Utils.SpawnObject(holder.EndlessData.SegmentPrefabList[2], holder.transform));
+        shower.Reset();
+        shower.transform.position += new Vector3(40f, 0f);
+        Play("frames 60");
+        Assert.Empty(spawner.GetComponentsInChildren<Rigidbody2D>());
 
         var hunter = TestSegment(4, 120);
         Assert.NotEqual(0f, hunter.GetComponentInChildren<Persue>().GetComponent<Rigidbody2D>().rotation);

@@ -20,6 +20,9 @@ public class LevelTests : GameTest
         Assert.True(Bird.Instance.transform.position.x > 1f);
         Play("tap FlapTap");
         Assert.True(Bird.Instance.Body.velocity.y > 9f);
+        // A tap too soon after the flap is ignored and does not put off the next flap.
+        Play("frames 24", "tap FlapTap", "frames 24", "tap FlapTap");
+        Assert.True(Bird.Instance.Body.velocity.y > 9f);
 
         Play("frames 260");
         var birdColour = Bird.Instance.GetComponent<ColorElement>();

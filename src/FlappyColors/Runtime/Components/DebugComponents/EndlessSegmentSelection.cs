@@ -13,8 +13,8 @@ namespace FlappyColors.Runtime.Components.DebugComponents
 
         public void ChangeIndex(string input)
         {
-            // int.Parse throws on empty or non-numeric input.
-            var index = int.Parse(input);
+            // Empty or non-numeric input selects 0, no test segment.
+            int.TryParse(input, out var index);
             SelectedIndex = index;
 
             // The selected index is one-based; 0 or below, or past the list, shows an empty name.

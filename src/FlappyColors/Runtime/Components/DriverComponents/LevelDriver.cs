@@ -102,7 +102,7 @@ namespace FlappyColors.Runtime.Components.DriverComponents
         private IEnumerator ResumeRevive()
         {
             yield return new WaitForSeconds(.5f);
-            Bird.Instance.Immortal = false;
+            Bird.Instance.Immortal = DebugComponents.InvulnerableToggle.IsOn;
             CameraHolder.Instance.GetComponentInChildren<CameraBoundsCollider>(true).Active = true;
         }
         
