@@ -95,7 +95,7 @@ public class Bird : MonoBehaviour
 
     Alive = true;
     JetpackAnimatorTrigger.ResetAll(Animator);
-    Animator.SetTrigger("down");
+    Animator.SetTrigger(JetpackAnimatorTrigger.FallDown);
     // Gravity is restored here because the death sequence sets it to zero.
     Body.gravityScale = 4; // 重力系数
   }
@@ -106,7 +106,7 @@ public class Bird : MonoBehaviour
     PlaySound(SoundPack.FlapSounds,0.3f);
     Body.velocity = new Vector2(Body.velocity.x, FlapSpeed);
     JetpackAnimatorTrigger.ResetAll(Animator);
-    Animator.SetTrigger("up");
+    Animator.SetTrigger(JetpackAnimatorTrigger.ActivateJetpack);
     JetpackTrail.Play();
   }
 
