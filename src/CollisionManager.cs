@@ -136,10 +136,10 @@ public class CollisionManager : MonoBehaviour
       Bird.Instance.Alive = false;
 
       // GM's GameOver is used when a GM exists; otherwise LevelDriver's is used.
-      HyperCasual.Core.Data.Event GameOverAction = GM.Exists ? GM.Instance.GameOver : LevelDriver.Instance.GameOver;
+      HyperCasual.Core.Data.Event gameOver = GM.Exists ? GM.Instance.GameOver : LevelDriver.Instance.GameOver;
 
       // 触发游戏结束事件
-      GameOverAction.Send();
+      gameOver.Send();
     }
   }
 }

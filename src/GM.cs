@@ -174,11 +174,11 @@ public class GM : MonoBehaviour
     private void LoadPlayer()
     {
         var resourcesPrefab = Resources.Load<GameObject>("Players/Bird");
-        var s = Instantiate(resourcesPrefab);
-        s.SetActive(true);
-        s.transform.position = BirdStartNode.position;
+        var player = Instantiate(resourcesPrefab);
+        player.SetActive(true);
+        player.transform.position = BirdStartNode.position;
 
-        var bird = s.GetComponent<Bird>();
+        var bird = player.GetComponent<Bird>();
         bird.Reset();
 
         bird.Immortal = InvulnerableToggle.IsOn;
@@ -201,7 +201,7 @@ public class GM : MonoBehaviour
 
         nextSegment.Reset();
 
-        var playerSpawnPos = (Vector3)nextSegment.Start.position;
+        var playerSpawnPos = nextSegment.Start.position;
 
         Bird.Instance.transform.position = playerSpawnPos;
 

@@ -66,8 +66,6 @@ public class Segment : MonoBehaviour
     public override string ToString()
     {
         // Strips pool and clone suffixes. For example, "Loop(Clone)" becomes "Loop".
-        var name = this.name.Replace("(1)", string.Empty).Replace("(Clone)", string.Empty).Replace("( 1 )", string.Empty).Trim();
-
-        return name;
+        return this.name.Replace("(1)", string.Empty).Replace("(Clone)", string.Empty).Replace("( 1 )", string.Empty).Trim();
     }
 }

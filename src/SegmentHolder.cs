@@ -251,12 +251,12 @@ public class SegmentHolder : MonoBehaviour
     public GameObject GetNextSegment()
     {
         // get next pseudo random index
-        var spIndex = this.CurrentDifficultySegmentIndexes[0];
+        var prefabIndex = this.CurrentDifficultySegmentIndexes[0];
 
-        lastIndexUsed = spIndex;
+        lastIndexUsed = prefabIndex;
 
         // Remove drops the first equal value, which is the one just read from index 0.
-        this.CurrentDifficultySegmentIndexes.Remove(spIndex);
+        this.CurrentDifficultySegmentIndexes.Remove(prefabIndex);
 
         // Refills the queue from the next level as soon as it empties, so the next call has an
         // entry to take.
@@ -265,6 +265,6 @@ public class SegmentHolder : MonoBehaviour
             IncrementCurrentDifLevel();
         }
 
-        return EndlessSegmentData.SegmentPrefabList[spIndex];
+        return EndlessSegmentData.SegmentPrefabList[prefabIndex];
     }
 }

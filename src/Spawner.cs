@@ -88,7 +88,7 @@ public class Spawner : MonoBehaviour
         // Only objects spawned by this spawner are despawned, back to the pool.
         foreach (var instantiatedObject in this.objectList)
         {
-            SimplePool.Despawn(instantiatedObject.gameObject);
+            SimplePool.Despawn(instantiatedObject);
         }
         this.objectList.Clear();
     }

@@ -54,8 +54,8 @@ namespace FlappyColors.Runtime.Components.CameraComponents
 
         private Vector2 CalculateBounds(Camera target_camera)
         {
-            float screenAspect = target_camera.orthographicSize * target_camera.aspect;
-            Vector3 cameraSize = new Vector3(screenAspect*2, target_camera.orthographicSize*2, target_camera.depth);
+            float halfWidth = target_camera.orthographicSize * target_camera.aspect;
+            Vector3 cameraSize = new Vector3(halfWidth*2, target_camera.orthographicSize*2, target_camera.depth);
             Bounds bounds = new Bounds(Vector3.zero, cameraSize);
 
             var size = bounds.size;

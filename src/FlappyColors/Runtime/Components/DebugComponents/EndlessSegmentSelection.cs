@@ -18,26 +18,26 @@ namespace FlappyColors.Runtime.Components.DebugComponents
             SelectedIndex = index;
 
             // The selected index is one-based; 0 or below, or past the list, shows an empty name.
-            var value = SelectedIndex - 1;
+            var prefabIndex = SelectedIndex - 1;
 
-            SegmentNameDisplay.text = value < 0
+            SegmentNameDisplay.text = prefabIndex < 0
                 ? string.Empty
                 :                                                      
-                Data.SegmentPrefabList.Count <= value
+                Data.SegmentPrefabList.Count <= prefabIndex
                     ? string.Empty
-                    : Data.SegmentPrefabList[value].name;
+                    : Data.SegmentPrefabList[prefabIndex].name;
         }
 
         public void OnEnable()
         {
-            var value = SelectedIndex - 1;
+            var prefabIndex = SelectedIndex - 1;
 
-            SegmentNameDisplay.text = value < 0
+            SegmentNameDisplay.text = prefabIndex < 0
                 ? string.Empty
                 :
-                Data.SegmentPrefabList.Count <= value
+                Data.SegmentPrefabList.Count <= prefabIndex
                     ? string.Empty
-                    : Data.SegmentPrefabList[value].name;
+                    : Data.SegmentPrefabList[prefabIndex].name;
         }
     }
 }

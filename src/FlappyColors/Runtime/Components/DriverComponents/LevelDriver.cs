@@ -377,10 +377,10 @@ namespace FlappyColors.Runtime.Components.DriverComponents
         private void SetTapForContinue()
         {
             Pause();
-            var line = GameObject.FindObjectOfType<StartLevel>();
+            var startLevel = GameObject.FindObjectOfType<StartLevel>();
             // Expects the first disable target of StartLevel to carry a Text.
-            line.DisableTargets[0].GetComponent<UnityEngine.UI.Text>().text = "TAP TO CONTINUE";
-            line.ResetView();
+            startLevel.DisableTargets[0].GetComponent<UnityEngine.UI.Text>().text = "TAP TO CONTINUE";
+            startLevel.ResetView();
         }
     }
 }
